@@ -16,7 +16,7 @@ namespace LoraDebugTool.Unitity.SerialPortUtil
         /// <summary>
         /// A burst ends when the line has been quiet this long.
         /// </summary>
-        private const int BurstGapMilliseconds = 50;
+        private const int BurstGapMilliseconds = 100;
 
         private readonly object _receiveLock = new object();
 
