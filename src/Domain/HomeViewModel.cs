@@ -675,8 +675,8 @@ public class HomeViewModel : ViewModelBase
             addressTotalValue += Convert.ToInt32(addressList[i], 16);
         }
 
-        // Low byte of length + type + all address bytes; e.g. 0x0C + 0x0E + 6 × 0xFF = 0x60C keeps
-        // "0C".
+        // Low byte of length + type + all address bytes; e.g. 0x0C + 0x0E + 6 × 0xFF = 0x614 keeps
+        // "14".
         int totalValue = commandLength + commandTypeValue + addressTotalValue;
         string totalValueStr = totalValue.ToString("X2");
         string resultStr = string.Empty;
@@ -863,7 +863,7 @@ public class HomeViewModel : ViewModelBase
         resultData.Add(new SerialPortParam<int>(){Name = "9 (31.25 kbps)", Value = 9});
         // Value 10 is the last rate; index equals value, as the combo-box selection on receive
         // assumes.
-        resultData.Add(new SerialPortParam<int>(){Name = "1 0(62.5 kbps)", Value = 10});
+        resultData.Add(new SerialPortParam<int>(){Name = "10 (62.5 kbps)", Value = 10});
         return resultData;
     }
 

@@ -931,15 +931,13 @@ namespace LoraDebugTool.Domain
                                     }
                                     if (oddValueArray[i].ToUpper() == "E")
                                     {
-                                        longit = "E:";
+                                        longit = "E";
                                     }
                                     if (oddValueArray[i].ToUpper() == "W")
                                     {
-                                        longit = "W:";
+                                        longit = "W";
                                     }
                                 }
-                                // longit already ends with ":" for E or W, so the longitude part
-                                // reads e.g. "E::" followed by the value.
                                 Notes = lati + ":" + lat + "," + longit + ":" + longt;
                             }
                             if (dataArray[0].ToUpper() == "YEAR")//时间

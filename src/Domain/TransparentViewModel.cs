@@ -79,11 +79,11 @@ namespace LoraDebugTool.Domain
                 long number = 0;
                 do
                 {
-                    // Thirteen random digits, drawn again while the first digit is 0. The result
-                    // always has exactly 13 digits, from 10^12 to 10^13-1, which fits in a long.
+                    // Thirteen random digits, the first from 1 to 9. The result always has exactly
+                    // 13 digits, from 10^12 to 10^13-1, which fits in a long.
                     for (int j = 0; j < 13; j++)
                     {
-                        number = (number * 10) + random.Next(0, 10);
+                        number = (number * 10) + random.Next(j == 0 ? 1 : 0, 10);
                     }
 
 
@@ -326,8 +326,8 @@ namespace LoraDebugTool.Domain
                 // anything after '*'. It is written as two uppercase hex digits.
                 var xor = GetXor(cmbByte);
                 String xorValue = xor.ToString("X2"); // X2表示以十六进制形式输出（大写）
-                // Frame layout: "$" + payload + "*" + checksum. After it comes the eight literal
-                // characters "<CR><LF>" as text, not control bytes.
+                // Frame layout: "$" + payload + "*" + checksum, then CR LF. The log shows the CR LF
+                // as the marker "<CR><LF>".
                 string senData = $"${data}*{xorValue}" + "<CR><LF>";
                 CurrtransparentModeUc.Dispatcher.BeginInvoke(() =>
                 {
@@ -337,7 +337,7 @@ namespace LoraDebugTool.Domain
                         this.listBox.ScrollIntoView(this.listBox.Items[this.listBox.Items.Count - 1]);
                     }
                 });
-                var byteData = Encoding.UTF8.GetBytes(senData);
+                var byteData = Encoding.UTF8.GetBytes(senData.Replace("<CR><LF>", "\r\n"));
                 string ByteStr = BitConverter.ToString(byteData);
                 // The bytes are converted to hex text and back. The port receives the same UTF-8
                 // bytes as byteData.
@@ -1258,10 +1258,9 @@ namespace LoraDebugTool.Domain
                                     // for other indexes are only logged.
                                     if (otaCmd.INDEX == this.UpgradePackageNumber)
                                     {//校验通过：
-                                        // ProgressValue is set to the acknowledged index before
-                                        // the increment. The bar therefore shows one less than the
-                                        // number of packages done, until the final "100%".
-                                        this.ProgressValue = this.UpgradePackageNumber;
+                                        // ProgressValue counts the packages done, the
+                                        // acknowledged index plus one.
+                                        this.ProgressValue = this.UpgradePackageNumber + 1;
                                         if (this.ProgressMaxNumber != 0)
                                         {
                                             double da = ((double)ProgressValue / (double)ProgressMaxNumber) * 100;
