@@ -30,6 +30,7 @@ namespace LoraDebugTool.Domain
         private bool ContinueState = true;
         private bool UpgradeState = true;
         private int UpgradePackageNumber=0;
+        private int UpgradeRunNumber = 0;
         Dictionary<int, bool> valuePairs = new Dictionary<int, bool>();
         public TransparentViewModel(TransparentMode transparentModeview)
         {
@@ -218,7 +219,9 @@ namespace LoraDebugTool.Domain
                         // previous stop or skip would carry over.
                         UpgradeState = true;
                         UpgradePackageNumber = 0;
+                        FailCount = 0;
                         valuePairs.Clear();
+                        int runNumber = ++UpgradeRunNumber;
                         //禁止双击
                         CurrtransparentModeUc.Dispatcher.BeginInvoke(() =>
                         {
@@ -228,49 +231,60 @@ namespace LoraDebugTool.Domain
                         {
                             // This runs on a pool thread while the receive handler changes
                             // UpgradePackageNumber, ContinueState and UpgradeState from the serial
-                            // thread. The loop stops when either side sets UpgradeState to false.
-                            while (UpgradeState)
+                            // thread; both take lockObject for that. The loop stops when either
+                            // side sets UpgradeState to false, or when a later start has begun a
+                            // new run.
+                            while (UpgradeState && runNumber == UpgradeRunNumber)
                             {
                                 try
                                 {
-                                    if (ContinueState)
+                                    lock (lockObject)
                                     {
-                                        // UpgradePackageNumber can pass the last index either by a
-                                        // skip or by the receive handler's increment after the
-                                        // final reply. Either way the loop ends here.
-                                        if (this.UpgradePackageNumber > this.UpgradePackageCollection.Count - 1)
-                                        {//代表发完了                                            
-                                            this.PercentageValue = "100%";
-                                            this.UpgradeState = false;
-                                            return;
-
-                                        }
-
-                                        // Each package is sent as its JSON text, prefixed with the
-                                        // command header, so the device receives
-                                        // "PVTDEBUG,COM,FW_OTA,{...}". Only this loop advances
-                                        // past a package when it gets no reply. The receive
-                                        // handler advances on a matching reply.
-                                        var sendPackageData = this.UpgradePackageCollection[UpgradePackageNumber].PackageData.ToString();
-                                        string cmdData = $"PVTDEBUG,COM,FW_OTA,"+ sendPackageData;
-                                        SendDataToSerialPort(cmdData);
-                                        // Clearing ContinueState makes the next ticks count as
-                                        // waits until the receive handler sees a reply with this
-                                        // INDEX and sets it back to true.
-                                        ContinueState = false;
-                                    }
-                                    else
-                                    {
-                                        // With the 2-second sleep below, five waiting ticks give
-                                        // about 10 seconds without a matching reply. After that
-                                        // the package is skipped and the next one is sent.
-                                        FailCount++;
-                                        if (FailCount >= 5)
+                                        if (ContinueState)
                                         {
-                                            ContinueState = true;
-                                            //要发下一条数据
-                                            this.UpgradePackageNumber++;
-                                            FailCount = 0;//清空重发的次数;                                            
+                                            // UpgradePackageNumber passes the last index here when the
+                                            // last package was skipped; the receive handler ends the
+                                            // run itself after the final reply. The percentage keeps
+                                            // what the replies showed, and the buttons and grid come
+                                            // back.
+                                            if (this.UpgradePackageNumber > this.UpgradePackageCollection.Count - 1)
+                                            {//代表发完了                                            
+                                                BtnEnable = true;
+                                                CurrtransparentModeUc.Dispatcher.BeginInvoke(() =>
+                                                {
+                                                    currDataGrid.IsEnabled = true;
+                                                });
+                                                this.UpgradeState = false;
+                                                return;
+
+                                            }
+
+                                            // Each package is sent as its JSON text, prefixed with the
+                                            // command header, so the device receives
+                                            // "PVTDEBUG,COM,FW_OTA,{...}". Only this loop advances
+                                            // past a package when it gets no reply. The receive
+                                            // handler advances on a matching reply.
+                                            var sendPackageData = this.UpgradePackageCollection[UpgradePackageNumber].PackageData.ToString();
+                                            string cmdData = $"PVTDEBUG,COM,FW_OTA,"+ sendPackageData;
+                                            SendDataToSerialPort(cmdData);
+                                            // Clearing ContinueState makes the next ticks count as
+                                            // waits until the receive handler sees a reply with this
+                                            // INDEX and sets it back to true.
+                                            ContinueState = false;
+                                        }
+                                        else
+                                        {
+                                            // With the 2-second sleep below, five waiting ticks give
+                                            // about 10 seconds without a matching reply. After that
+                                            // the package is skipped and the next one is sent.
+                                            FailCount++;
+                                            if (FailCount >= 5)
+                                            {
+                                                ContinueState = true;
+                                                //要发下一条数据
+                                                this.UpgradePackageNumber++;
+                                                FailCount = 0;//清空重发的次数;                                            
+                                            }
                                         }
                                     }
                                     // This 2-second sleep paces both sending and the timeout
@@ -1256,37 +1270,42 @@ namespace LoraDebugTool.Domain
                                     // Only a reply whose INDEX equals the package currently being
                                     // waited on advances the upgrade. Late or duplicate replies
                                     // for other indexes are only logged.
-                                    if (otaCmd.INDEX == this.UpgradePackageNumber)
-                                    {//校验通过：
-                                        // ProgressValue counts the packages done, the
-                                        // acknowledged index plus one.
-                                        this.ProgressValue = this.UpgradePackageNumber + 1;
-                                        if (this.ProgressMaxNumber != 0)
-                                        {
-                                            double da = ((double)ProgressValue / (double)ProgressMaxNumber) * 100;
-                                            this.PercentageValue = da.ToString("0.##") + '%';
-                                        }
-                                        //第i个升级包发送完毕;  
-                                        //校验升级最后一包通过之后，关闭进度条并刷新线程结束
-                                        if (UpgradePackageNumber == UpgradePackageCollection.Count - 1)
-                                        {
-                                            UpgradeState = false;
-                                            BtnEnable = true;
-                                            PercentageValue = "100%";
-                                            CurrtransparentModeUc.Dispatcher.BeginInvoke(() =>
+                                    lock (lockObject)
+                                    {
+                                        if (otaCmd.INDEX == this.UpgradePackageNumber)
+                                        {//校验通过：
+                                            // ProgressValue counts the packages done, the
+                                            // acknowledged index plus one.
+                                            this.ProgressValue = this.UpgradePackageNumber + 1;
+                                            if (this.ProgressMaxNumber != 0)
                                             {
-                                                currDataGrid.IsEnabled = true;
-                                                Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith(t =>
+                                                double da = ((double)ProgressValue / (double)ProgressMaxNumber) * 100;
+                                                this.PercentageValue = da.ToString("0.##") + '%';
+                                            }
+                                            //第i个升级包发送完毕;  
+                                            //校验升级最后一包通过之后，关闭进度条并刷新线程结束
+                                            if (UpgradePackageNumber == UpgradePackageCollection.Count - 1)
+                                            {
+                                                UpgradeState = false;
+                                                BtnEnable = true;
+                                                PercentageValue = "100%";
+                                                CurrtransparentModeUc.Dispatcher.BeginInvoke(() =>
                                                 {
-                                                    MainWindow.Snackbar.MessageQueue?.Enqueue(LangResouorce.GetText("StartUpgradeState"));
-                                                }, TaskScheduler.FromCurrentSynchronizationContext());
-                                            });
+                                                    currDataGrid.IsEnabled = true;
+                                                    Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith(t =>
+                                                    {
+                                                        MainWindow.Snackbar.MessageQueue?.Enqueue(LangResouorce.GetText("StartUpgradeState"));
+                                                    }, TaskScheduler.FromCurrentSynchronizationContext());
+                                                });
+                                            }
+                                            // Advancing the index and setting ContinueState lets the
+                                            // sending loop send the next package on its next tick,
+                                            // without waiting for the timeout; the next package
+                                            // starts its own count of waits.
+                                            this.UpgradePackageNumber++;                            
+                                            ContinueState = true;
+                                            FailCount = 0;
                                         }
-                                        // Advancing the index and setting ContinueState lets the
-                                        // sending loop send the next package on its next tick,
-                                        // without waiting for the timeout.
-                                        this.UpgradePackageNumber++;                            
-                                        ContinueState = true;
                                     }
                                 }
                                 catch (Exception ex) {
