@@ -542,9 +542,8 @@ namespace LoraDebugTool.Domain
                 hexstrList.Clear();
                 ParseHexFile(BinFilePath);
                 StringBuilder stringBuilder = new StringBuilder();
-                // The last two collected data fields are left out of the image. The rest are
-                // joined in file order with no regard to addresses.
-                for (int i = 0; i < hexstrList.Count - 2; i++)
+                // The collected data fields are joined in file order with no regard to addresses.
+                for (int i = 0; i < hexstrList.Count; i++)
                 {
                     stringBuilder.Append(hexstrList[i]);
                 }
@@ -668,7 +667,7 @@ namespace LoraDebugTool.Domain
         }
         /// <summary>
         /// Record layout: ':' then count (2 hex), address (4), type (2), then count*2 hex data
-        /// digits. Only the data digits are kept, whatever the record type or address.
+        /// digits. Only the data digits of data records (type 00) are kept, whatever the address.
         /// </summary>
         public void ParseHexLine(string line)
         {
@@ -690,7 +689,10 @@ namespace LoraDebugTool.Domain
 
             string dataStr = line.Substring(9, dataCount * 2);
 
-            hexstrList.Add(dataStr);
+            if (recordType == 0)
+            {
+                hexstrList.Add(dataStr);
+            }
         }
         /// <summary>
         /// Plain byte sum in an int. It does not wrap at 8 or 16 bits.

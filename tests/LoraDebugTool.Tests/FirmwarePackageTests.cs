@@ -1,5 +1,10 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using LoraDebugTool.Domain;
+using LoraDebugTool.Model;
 using Xunit;
 
 namespace LoraDebugTool.Tests
@@ -32,6 +37,40 @@ namespace LoraDebugTool.Tests
 
             byte[] whole = new byte[256];
             Assert.Same(whole, _firmware.PadArrayToMultiple(whole, 128));
+        }
+
+        [Fact]
+        public void A_hex_file_gives_only_its_data_records_to_the_image_even_across_a_64K_boundary()
+        {
+            // The first line is taken as the header; an extended address record stands between
+            // the two data records, and a start address and the end record close the file.
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[]
+            {
+                ":020000040800F2",
+                ":04FFFC0001020304F7",
+                ":020000040801F1",
+                ":0400000005060708E2",
+                ":0400000508000000EF",
+                ":00000001FF"
+            });
+            // GenerateFile as GenerateCommand runs it, once OpenFile has chosen a .hex file.
+            typeof(TransparentViewModel).GetField("fileType", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(_firmware, ".hex");
+            typeof(TransparentViewModel).GetField("hexstrList", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(_firmware, new List<string>());
+            _firmware.OTAParamModel = new OTAParams();
+            _firmware.UpgradePackageCollection = new ObservableCollection<UpgradePackageParams>();
+            _firmware.BinFilePath = file;
+            try
+            {
+                _firmware.GenerateFile();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            UpgradePackageParams package = Assert.Single(_firmware.UpgradePackageCollection);
+            Assert.Contains("\"DATA\":[\"04030201\",\"08070605\",\"FFFFFFFF\",", package.PackageData);
         }
     }
 }
