@@ -150,8 +150,9 @@ public class HomeViewModel : ViewModelBase
 
         SendDataCommand = new Unitity.AnotherCommandImplementation((o) =>
         {
-            // The text box must hold space-separated hex bytes; it is sent without framing.
-            if (!string.IsNullOrEmpty(RichTextBoxContent))
+            // The text box must hold space-separated hex bytes; it is sent without framing, and
+            // other text is not sent.
+            if (IsHexBytes(RichTextBoxContent))
             {
                 MainWindowViewModel.HomeserialPortHelper.SendData(
                     SerialPortHelper.HexStringToByteArray(RichTextBoxContent));
@@ -384,13 +385,13 @@ public class HomeViewModel : ViewModelBase
                         else
                         {
                           
-                            // Each space-separated group must be at most two digits, so "0102 03
-                            // 04 05 06" is rejected even though it has 12 digits; empty groups
-                            // from double spaces pass this check.
-                            string[] addresss = addVal.Split(" ");
+                            // Each space-separated group must be one byte of one or two hex
+                            // digits, so "0102 03 04 05 06" is rejected even though it has 12
+                            // digits, and so are empty groups from double spaces.
+                            string[] addresss = addVal.Trim().Split(" ");
                             for (int i = 0; i < addresss.Length; i++)
                             {
-                                if (addresss[i].Length > 2)
+                                if (addresss[i].Length > 2 || !IsHexBytes(addresss[i]))
                                 {
                                     Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith((t) =>
                                     {
@@ -437,10 +438,10 @@ public class HomeViewModel : ViewModelBase
                         else
                         {
                           
-                            string[] addresss = addVal.Split(" ");
+                            string[] addresss = addVal.Trim().Split(" ");
                             for (int i = 0; i < addresss.Length; i++)
                             {
-                                if (addresss[i].Length > 2)
+                                if (addresss[i].Length > 2 || !IsHexBytes(addresss[i]))
                                 {
                                     Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith((t) =>
                                     {
@@ -522,10 +523,10 @@ public class HomeViewModel : ViewModelBase
                         }
                         else
                         {
-                            string[] addresss = addVal.Split(" ");
+                            string[] addresss = addVal.Trim().Split(" ");
                             for (int i = 0; i < addresss.Length; i++)
                             {
-                                if (addresss[i].Length > 2)
+                                if (addresss[i].Length > 2 || !IsHexBytes(addresss[i]))
                                 {
                                     Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith((t) =>
                                     {
@@ -540,12 +541,11 @@ public class HomeViewModel : ViewModelBase
                     }
                     break;
                 case 121:
-                    if (NetID != null)
+                    if (byte.TryParse(NetID, out byte netId))
                     {
-                        // int.Parse throws on non-numeric or empty NetID text; the value is
-                        // formatted as two hex digits, so values over 255 produce more than one
-                        // byte of digits.
-                        data = GetWriteSendCommand(headerStr, "07", "11",int.Parse(NetID));
+                        // NetID is one byte typed in decimal; empty, non-numeric or out-of-range
+                        // text leaves data empty, so the tip below is shown.
+                        data = GetWriteSendCommand(headerStr, "07", "11", netId);
                     }
 
                     break;
@@ -555,11 +555,13 @@ public class HomeViewModel : ViewModelBase
                         // Work type 0 wraps command and data in a framed packet; type 1 sends the
                         // typed bytes as they are. Both paths send and return directly instead of
                         // falling through to the shared send below.
-                        if (SelectWorkType.Value == 0)
+                        if (SelectWorkType.Value == 0 && IsHexBytes(CommandText + " " + CommandData))
                         {
-                            // The trailing space matters: DataCommunicationCommand appends the
+                            // Each byte is followed by one space, empty fields giving none. The
+                            // trailing space matters: DataCommunicationCommand appends the
                             // checksum straight after this text.
-                            string dataStr=CommandText+" "+CommandData+" ";
+                            string dataStr = string.Concat((CommandText + " " + CommandData)
+                                .Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries).Select(b => b + " "));
                             data=DataCommunicationCommand(headerStr,dataStr);
                             MainWindowViewModel.HomeserialPortHelper.SendData(
                                 SerialPortHelper.HexStringToByteArray(data));
@@ -572,7 +574,7 @@ public class HomeViewModel : ViewModelBase
                             {
                                 if (SelectTranparentModel.Value == 0)
                                 {
-                                    if (TranparentcommandData != null)
+                                    if (IsHexBytes(TranparentcommandData))
                                     {
                                         // Pure transmission sends the data field unframed, with no
                                         // header or checksum.
@@ -583,7 +585,7 @@ public class HomeViewModel : ViewModelBase
                                             Unitity.LangResouorce.GetText("DataSend"));
                                         return;
                                     }
-                                }else if (SelectTranparentModel.Value == 1)
+                                }else if (SelectTranparentModel.Value == 1 && IsHexBytes(CommandAddress + " " + CommandAddressData))
                                 {
                                     // Address transmission puts the target address bytes in front
                                     // of the data, still unframed.
@@ -603,8 +605,8 @@ public class HomeViewModel : ViewModelBase
             }
 
 
-            // An empty data here means no selection was made, a case was missing, or work type 122
-            // did not match a branch.
+            // An empty data here means no selection was made, a case was missing, a typed value
+            // was not valid, or work type 122 did not match a branch or held no hex bytes.
             if (string.IsNullOrEmpty(data))
             {
                 Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith((t) =>
@@ -745,6 +747,22 @@ public class HomeViewModel : ViewModelBase
         // changed only the length entry.
         cmdData = headerStr + byteLenStr + ctrlCode + data + calibration + endCode;
         return cmdData;
+    }
+
+    /// <summary>
+    /// Whether text holds at least one byte and only hex bytes separated by white space, as
+    /// HexStringToByteArray reads them.
+    /// </summary>
+    private static bool IsHexBytes(string text)
+    {
+        try
+        {
+            return SerialPortHelper.HexStringToByteArray(text ?? string.Empty).Length > 0;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
     }
     /// <summary>
     /// 显示信息

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using LoraDebugTool.Domain;
 using LoraDebugTool.Unitity.SerialPortUtil;
 using Xunit;
@@ -56,6 +58,39 @@ namespace LoraDebugTool.Tests
                 port.CloseSerialPort();
             }
         }
+
+        [Fact]
+        public void A_write_of_a_value_that_is_no_byte_sends_nothing_and_throws_nothing()
+        {
+            using var pair = new PseudoTerminalPair();
+            SerialPortHelper port = MainWindowViewModel.HomeserialPortHelper;
+            port.OpenSerialPort(pair.PortPath, 9600, 8, 0, 1);
+            try
+            {
+                // A cleared NetID box, a target address with a double space, and command mode
+                // with no command or data: each leaves the frame empty, so the page shows a tip.
+                _home.NetID = "";
+                Write("121");
+                _home.TargetAddress = "01  02 03 04 05 06";
+                Write("106");
+                _home.SelectWorkType = new SerialPortParam<int>() { Value = 0 };
+                Write("122");
+
+                Thread.Sleep(300);
+                Assert.Equal(0, pair.Peer.BytesToRead);
+            }
+            finally
+            {
+                port.CloseSerialPort();
+            }
+        }
+
+        /// <summary>
+        /// WriteConfigure as WriteCommand runs it, with the view's CommandParameter.
+        /// </summary>
+        private void Write(string code) =>
+            typeof(HomeViewModel).GetMethod("WriteConfigure", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .Invoke(_home, new object[] { code });
 
         [Fact]
         public void Each_baud_entry_converts_to_the_rate_it_shows_on_every_page()
