@@ -53,7 +53,7 @@ public class HomeViewModel : ViewModelBase
                 }
                 else
                 {
-                    if (SerialPortNameList.Count <= 0)
+                    if (SerialPortNameList.Count <= 0 || SelectSerialPort == null)
                     {
                         IsSaveComplete = false;
                         // The short delay before the snackbar message runs on a pool thread; the

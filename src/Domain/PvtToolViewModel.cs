@@ -387,8 +387,9 @@ namespace LoraDebugTool.Domain
                    else
                    {
 
-                       // With no ports listed, only a tip is shown and nothing is opened.
-                       if (!(SerialPortNameList.Count > 0))
+                       // With no ports listed, or none chosen, only a tip is shown and nothing
+                       // is opened.
+                       if (!(SerialPortNameList.Count > 0) || SelectSerialPort == null)
                        {
                            IsSaveComplete = false;
                            Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith(__ => { MainWindow.Snackbar.MessageQueue?.Enqueue(LangResouorce.GetText("SelectComTips")); }, TaskScheduler.FromCurrentSynchronizationContext());

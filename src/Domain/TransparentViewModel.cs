@@ -134,7 +134,7 @@ namespace LoraDebugTool.Domain
                     MainWindowViewModel.TransserialPortHelper.CloseSerialPort();
                     return;
                 }
-                if (this.SerialPortNameList.Count <= 0)
+                if (this.SerialPortNameList.Count <= 0 || this.SelectSerialPort == null)
                 {
                     this.IsSaveComplete = false;
                     Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith(t =>
