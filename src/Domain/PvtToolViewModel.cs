@@ -1301,8 +1301,9 @@ namespace LoraDebugTool.Domain
                     }
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith(__ => { MainWindow.Snackbar.MessageQueue?.Enqueue(ex.Message); }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
         }

@@ -764,9 +764,12 @@ namespace LoraDebugTool.Domain
                         }, TaskScheduler.FromCurrentSynchronizationContext());
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    Task.Factory.StartNew(() => Thread.Sleep(1000)).ContinueWith(t =>
+                    {
+                        MainWindow.Snackbar.MessageQueue?.Enqueue(ex.Message);
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
 
 
