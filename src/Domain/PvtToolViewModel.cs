@@ -504,7 +504,7 @@ namespace LoraDebugTool.Domain
                       {
                           string ChanData = "PVTDEBUG,COM,SAVPAR,LowPowValue," + Threshold;
                           SendDataToSerialPort(ChanData, LangResouorce.GetText("PvtModuleLowbatterythresholdContent"));
-                          LowPowValue = float.Parse(Threshold);
+                          LowPowValue = float.Parse(Threshold, System.Globalization.CultureInfo.InvariantCulture);
                       }
                       else
                       {
@@ -865,7 +865,7 @@ namespace LoraDebugTool.Domain
                                 // The voltage counts as normal only when strictly above
                                 // LowPowValue; equal is reported as low. LowPowValue is 0 until a
                                 // threshold is sent, read back, or cleared.
-                                if (float.Parse(oddValueArray[0]) > LowPowValue)
+                                if (float.Parse(oddValueArray[0], System.Globalization.CultureInfo.InvariantCulture) > LowPowValue)
                                 {
                                     Notes = Notes + "," + LangResouorce.GetText("PvtLowPowerNormal");
                                 }
@@ -1025,7 +1025,7 @@ namespace LoraDebugTool.Domain
                                 Notes = LangResouorce.GetText("PvtModuleLowbatterythresholdContent") + ":" + oddValueArray[0];// 设备数据提示消息
                                 // A LOWPOWVALUE reply also replaces the local threshold, so later
                                 // VOLTAGE replies are judged against the device's value.
-                                LowPowValue = float.Parse(oddValueArray[0]);
+                                LowPowValue = float.Parse(oddValueArray[0], System.Globalization.CultureInfo.InvariantCulture);
                             }
                             if (dataArray[0].ToUpper() == "XDATA")
                             {
