@@ -853,7 +853,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._oTAParams, value, "OTAParamModel");
+                this.SetProperty(ref this._oTAParams, value);
             }
         }
 
@@ -867,7 +867,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._upgradePackageCollection, value, "UpgradePackageCollection");
+                this.SetProperty(ref this._upgradePackageCollection, value);
             }
         }
 
@@ -880,7 +880,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._packageTypeList, value, "PackageTypeList");
+                this.SetProperty(ref this._packageTypeList, value);
             }
         }
 
@@ -894,7 +894,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._selectPackType, value, "SelectPackType");
+                this.SetProperty(ref this._selectPackType, value);
                 // Keeps the package TYPE used in generated JSON in step with the selection.
                 // Packages already generated keep their old TYPE until they are regenerated.
                 this.OTAParamModel.Type = this.SelectPackType.Value;
@@ -910,7 +910,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._filePath, value, "BinFilePath");
+                this.SetProperty(ref this._filePath, value);
             }
         }
         string _gnerateFileDataContent;
@@ -922,7 +922,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._gnerateFileDataContent, value, "GnerateFileDataContent");
+                this.SetProperty(ref this._gnerateFileDataContent, value);
             }
         }
 
@@ -935,7 +935,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this.serialPortNameList, value, "SerialPortNameList");
+                this.SetProperty(ref this.serialPortNameList, value);
             }
         }
 
@@ -949,7 +949,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._selectSerialPort, value, "SelectSerialPort");
+                this.SetProperty(ref this._selectSerialPort, value);
                 IsSaveComplete = false;
                 // Choosing another port closes the current one and resets the connected state, so
                 // the user must connect again.
@@ -966,7 +966,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._serialBaudList, value, "SerialBaudList");
+                this.SetProperty(ref this._serialBaudList, value);
             }
         }
         SerialPortParam<int> _selectConnectionSerialBaud;
@@ -979,7 +979,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._selectConnectionSerialBaud, value, "SelectConnectionSerialBaud");
+                this.SetProperty(ref this._selectConnectionSerialBaud, value);
             }
         }
 
@@ -992,7 +992,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._tickeTid, value, "TickeTid");
+                this.SetProperty(ref this._tickeTid, value);
                 this.OTAParamModel.TickeTid = TickeTid;
             }
         }
@@ -1006,7 +1006,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._deviceID, value, "Device_ID");
+                this.SetProperty(ref this._deviceID, value);
                 // A null ID is not copied into OTAParamModel. An empty string is copied.
                 if (this.Device_ID != null)
                 {
@@ -1028,7 +1028,7 @@ namespace LoraDebugTool.Domain
             private set
             {
                 //设置进度条完成状态
-                this.SetProperty(ref this._isSaving, value, "IsSaving");
+                this.SetProperty(ref this._isSaving, value);
             }
         }
         public bool IsSaveComplete
@@ -1039,7 +1039,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._isSaveComplete, value, "IsSaveComplete");
+                this.SetProperty(ref this._isSaveComplete, value);
             }
         }
         //进度条绑定值
@@ -1052,7 +1052,7 @@ namespace LoraDebugTool.Domain
             }
             private set
             {
-                this.SetProperty(ref this._saveProgress, value, "SaveProgress");
+                this.SetProperty(ref this._saveProgress, value);
             }
         }
 
@@ -1065,7 +1065,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._progressbarVisibility, value, "ProgressbarVisibility");
+                this.SetProperty(ref this._progressbarVisibility, value);
             }
         }
 
@@ -1078,7 +1078,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._btnEnable, value, "BtnEnable");
+                this.SetProperty(ref this._btnEnable, value);
             }
         }
 
@@ -1091,7 +1091,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this._btnStopEnable, value, "BtnStopEnable");
+                this.SetProperty(ref this._btnStopEnable, value);
             }
         }
         int progressMaxNumber=0;
@@ -1103,7 +1103,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this.progressMaxNumber, value, "ProgressMaxNumber");
+                this.SetProperty(ref this.progressMaxNumber, value);
             }
 
         }
@@ -1111,14 +1111,14 @@ namespace LoraDebugTool.Domain
         public int ProgressValue
         {
             get { return this.progressValue;}
-            set {this.SetProperty(ref this.progressValue, value, "ProgressValue");}
+            set {this.SetProperty(ref this.progressValue, value);}
         }
 
         string percentageValue;
         public string PercentageValue
         {
             get { return this.percentageValue; }
-            set {  this.SetProperty(ref this.percentageValue, value, "PercentageValue"); }
+            set {  this.SetProperty(ref this.percentageValue, value); }
         }
 
         //显示信息
@@ -1131,7 +1131,7 @@ namespace LoraDebugTool.Domain
             }
             set
             {
-                this.SetProperty(ref this.textLogCollection, value, "TextLogCollection");
+                this.SetProperty(ref this.textLogCollection, value);
             }
         }
         public void Init()
