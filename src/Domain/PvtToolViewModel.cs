@@ -1115,11 +1115,7 @@ namespace LoraDebugTool.Domain
             //初始化串口集合
             SerialPortNameList = [.. SerialPortHelper.GetPortList()];
             //初始化波特率集合
-            ObservableCollection<SerialPortParam<int>> serialPortParamCollect = new ObservableCollection<SerialPortParam<int>>();
-
-            foreach (var item in SerialPortHelper.SetBaudRateValues())
-                serialPortParamCollect.Add(item);
-            SerialBaudList = serialPortParamCollect;
+            SerialBaudList = [.. SerialPortHelper.SetBaudRateValues()];
 
             if (SerialBaudList.Count > 0)
             {

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -100,17 +99,7 @@ namespace LoraDebugTool.Domain
                 {
                     MainWindowViewModel.TransserialPortHelper.CloseSerialPort();
                 }
-                var serialportList = SerialPortHelper.GetPortList();
-                List<SerialPortParam<string>> sePortList = new List<SerialPortParam<string>>();
-                // SetCount sizes the list so its span can take the copied port entries directly.
-                CollectionsMarshal.SetCount(sePortList, serialportList.Count);
-                Span<SerialPortParam<string>> destinationSpan = CollectionsMarshal.AsSpan(sePortList);
-                //记录拷贝的角标
-                int position = 0;
-                Span<SerialPortParam<string>> itemsSpan = CollectionsMarshal.AsSpan(serialportList);
-                itemsSpan.CopyTo(destinationSpan.Slice(position, itemsSpan.Length));
-                position += itemsSpan.Length;
-                this.SerialPortNameList = sePortList;
+                this.SerialPortNameList = [.. SerialPortHelper.GetPortList()];
                 if (this.SerialPortNameList.Count > 0)
                 {
                     this.SelectSerialPort = this.SerialPortNameList[0];
@@ -1139,23 +1128,8 @@ namespace LoraDebugTool.Domain
             ProgressbarVisibility = "Collapsed";
             BtnEnable = true;
             BtnStopEnable = false;
-            var serialportList = SerialPortHelper.GetPortList();
-            List<SerialPortParam<string>> sePortList = new List<SerialPortParam<string>>();
-            CollectionsMarshal.SetCount(sePortList, serialportList.Count);
-            Span<SerialPortParam<string>> destinationSpan = CollectionsMarshal.AsSpan(sePortList);
-            //记录拷贝的角标
-            int position = 0;
-            Span<SerialPortParam<string>> itemsSpan = CollectionsMarshal.AsSpan(serialportList);
-            itemsSpan.CopyTo(destinationSpan.Slice(position, itemsSpan.Length));
-            position += itemsSpan.Length;
-            SerialPortNameList = sePortList;
-
-            var serialBaudList = SerialPortHelper.SetBaudRateValues();
-            ObservableCollection<SerialPortParam<int>> serialBaudListNew = new ObservableCollection<SerialPortParam<int>>();
-            foreach (SerialPortParam<int> item in serialBaudList)
-                serialBaudListNew.Add(item);
-
-            SerialBaudList = serialBaudListNew;
+            SerialPortNameList = [.. SerialPortHelper.GetPortList()];
+            SerialBaudList = [.. SerialPortHelper.SetBaudRateValues()];
             if (SerialBaudList.Count > 0)
             {
                 // The third entry of the baud list is selected by default.
