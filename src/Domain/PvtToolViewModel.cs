@@ -962,7 +962,7 @@ namespace LoraDebugTool.Domain
                                 {
                                     // A time that does not parse exactly is not dropped; the parse
                                     // error message becomes the note.
-                                    Notes = ex.Message.ToString();
+                                    Notes = ex.Message;
                                 }
 
 

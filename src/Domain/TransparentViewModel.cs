@@ -49,31 +49,31 @@ namespace LoraDebugTool.Domain
             this.PackageTypeList.Add(new SerialPortParam<int>() { Name = LangResouorce.GetText("SubmachinePackage"), Value = 1 });
             this.SelectPackType = PackageTypeList[0];
             //打开文件；
-            SelectFileCommand = new AnotherCommandImplementation((object _) =>
+            SelectFileCommand = new AnotherCommandImplementation(_ =>
             {
                 OpenFile();
             });
-            GenerateCommand = new AnotherCommandImplementation((object _) =>
+            GenerateCommand = new AnotherCommandImplementation(_ =>
             {
                 GenerateFile();
             });
-            SaveCommand = new AnotherCommandImplementation((object _) =>
+            SaveCommand = new AnotherCommandImplementation(_ =>
             {
                 SaveTextFile();
             });
-            ClearCommand = new AnotherCommandImplementation((object _) =>
+            ClearCommand = new AnotherCommandImplementation(_ =>
             {
                 UpgradePackageCollection.Clear();
                 Device_ID = string.Empty;
                 TickeTid = 0;
                 BinFilePath = string.Empty;
             });
-            GetDeviceIDCommand = new AnotherCommandImplementation((object _) =>
+            GetDeviceIDCommand = new AnotherCommandImplementation(_ =>
             {
                 string Cmddata = $"PVTDEBUG,COM,UPLOADPAR,DEVICE_ID";
                 SendDataToSerialPort(Cmddata);
             });
-            GenerateRandomCommand = new AnotherCommandImplementation((object _) =>
+            GenerateRandomCommand = new AnotherCommandImplementation(_ =>
             {
                 Random random = new Random();
                 long number = 0;
@@ -88,8 +88,7 @@ namespace LoraDebugTool.Domain
 
 
                 } while (number.ToString().StartsWith("0"));
-                long radomNumber = number;
-                this.TickeTid = radomNumber;
+                this.TickeTid = number;
                 OTAParamModel.TickeTid=this.TickeTid;
             });
             this.RefreshPortNameCommand = new AnotherCommandImplementation(o =>
@@ -189,7 +188,7 @@ namespace LoraDebugTool.Domain
                     }
                 }, Dispatcher.CurrentDispatcher);
             });
-            StartUpgradeCommand = new AnotherCommandImplementation((object o) =>
+            StartUpgradeCommand = new AnotherCommandImplementation(o =>
             {                
                 if (MainWindowViewModel.TransserialPortHelper.IsOpen)
                 {
@@ -253,7 +252,7 @@ namespace LoraDebugTool.Domain
                                             // "PVTDEBUG,COM,FW_OTA,{...}". Only this loop advances
                                             // past a package when it gets no reply. The receive
                                             // handler advances on a matching reply.
-                                            var sendPackageData = this.UpgradePackageCollection[UpgradePackageNumber].PackageData.ToString();
+                                            var sendPackageData = this.UpgradePackageCollection[UpgradePackageNumber].PackageData;
                                             string cmdData = $"PVTDEBUG,COM,FW_OTA,"+ sendPackageData;
                                             SendDataToSerialPort(cmdData);
                                             // Clearing ContinueState makes the next ticks count as
@@ -297,7 +296,7 @@ namespace LoraDebugTool.Domain
                 }
 
             });
-            StopUpgradeCommand = new AnotherCommandImplementation((object o) =>
+            StopUpgradeCommand = new AnotherCommandImplementation(o =>
             {
                 // Stopping rebuilds the packages from the chosen file, so the list is ready for a
                 // new run from index 0.
@@ -324,7 +323,7 @@ namespace LoraDebugTool.Domain
         {
             try
             {
-                byte[] cmbByte= Encoding.UTF8.GetBytes(data.ToString());
+                byte[] cmbByte= Encoding.UTF8.GetBytes(data);
                 // The XOR covers only the UTF-8 bytes of the payload, without the leading '$' or
                 // anything after '*'. It is written as two uppercase hex digits.
                 var xor = GetXor(cmbByte);
@@ -355,7 +354,7 @@ namespace LoraDebugTool.Domain
             int totalLenght = data.Length;
             for (int i = 0; i < totalLenght; i++)
             {
-                result ^= (byte)data[i];
+                result ^= data[i];
             }
             return result;
         }
@@ -430,7 +429,7 @@ namespace LoraDebugTool.Domain
                 byte[] organizeData = PadArrayToMultiple(binData, 128);
                 // The padded length is always a whole multiple of 128, so this division is exact.
                 // A 300-byte file gives 3 packages.
-                int packNum = Convert.ToInt32(organizeData.Length / 128);
+                int packNum = organizeData.Length / 128;
                 StringBuilder hexString = new StringBuilder(organizeData.Length * 2);
 
                 foreach (byte b in organizeData)
@@ -496,7 +495,6 @@ namespace LoraDebugTool.Domain
                         OTAParamModel.CheckSum = GetCheckSum(SendSumString.ToString().TrimEnd(','));
                         OTAParamModel.End_Flag = 0;
                     }
-                    string CheckSumStr = CheckSumString.ToString();
                     OTAParamModel.Size = 128;
                     OTAParamModel.Data = SendSumString.ToString().TrimEnd(',');
 
@@ -539,7 +537,7 @@ namespace LoraDebugTool.Domain
                 // Every two hex digits become one byte. Example: "0A1B" gives 0x0A, 0x1B.
                 byte[] resut = Enumerable.Range(0, stringBuilder.ToString().Length / 2).Select(x => Convert.ToByte(stringBuilder.ToString().Substring(x * 2, 2), 16)).ToArray();
                 byte[] organizeData = PadArrayToMultiple(resut, 128);
-                int packNum = Convert.ToInt32(organizeData.Length / 128);
+                int packNum = organizeData.Length / 128;
                 StringBuilder hexString = new StringBuilder(organizeData.Length * 2);
                 foreach (byte b in organizeData)
                 {
@@ -1229,7 +1227,7 @@ namespace LoraDebugTool.Domain
                                 // message is logged by the outer catch.
                                 string[] Value = data.Where((s, index) => index % 2 != 0).ToArray();
                                 string[] Name = data.Where((s, index) => index % 2 == 0).ToArray();
-                                this.Device_ID = Value[0].ToString();
+                                this.Device_ID = Value[0];
                                 break;
                             case "FW_OTA":
                                 try
@@ -1258,7 +1256,7 @@ namespace LoraDebugTool.Domain
                                             this.ProgressValue = this.UpgradePackageNumber + 1;
                                             if (this.ProgressMaxNumber != 0)
                                             {
-                                                double da = ((double)ProgressValue / (double)ProgressMaxNumber) * 100;
+                                                double da = ((double)ProgressValue / ProgressMaxNumber) * 100;
                                                 this.PercentageValue = da.ToString("0.##") + '%';
                                             }
                                             //第i个升级包发送完毕;  
@@ -1309,7 +1307,7 @@ namespace LoraDebugTool.Domain
             {
                 CurrtransparentModeUc.Dispatcher.BeginInvoke(() =>
                 {
-                    TextLogCollection.Add(new LoginfoText() { logInfo = ex.Message.ToString() });
+                    TextLogCollection.Add(new LoginfoText() { logInfo = ex.Message });
                     if (listBox.Items.Count > 0)
                     {
                         listBox.ScrollIntoView(listBox.Items[listBox.Items.Count - 1]);
@@ -1329,8 +1327,8 @@ namespace LoraDebugTool.Domain
                 {
                     // Each entry is one 32-bit word written as 8 hex digits. It is split into two
                     // 16-bit halves in text order, so every word adds two values to the XOR.
-                    var key = string.Join("", keyValuePairs[i]).Substring(0, 4);
-                    var value = string.Join("", keyValuePairs[i]).Substring(4, 4);
+                    var key = keyValuePairs[i].Substring(0, 4);
+                    var value = keyValuePairs[i].Substring(4, 4);
                     hexKey.Append(key);
                     hexKey.Append(",");
                     hexKey.Append(value);
