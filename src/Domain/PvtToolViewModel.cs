@@ -738,15 +738,15 @@ namespace LoraDebugTool.Domain
                 // afterwards and are not part of the XOR.
                 byte nbXor = GetXor(bytes);
                 string newXor = nbXor.ToString("X2");
-                string newrevData = "$" + data + "*" + newXor;
-                byte[] bytes2 = Encoding.UTF8.GetBytes(newrevData);
+                string frame = "$" + data + "*" + newXor;
+                byte[] frameBytes = Encoding.UTF8.GetBytes(frame);
                 // BitConverter yields "24-41-..." and the CR LF bytes are appended as "-0D-0A", so
                 // the string is turned back into bytes with the terminator included.
-                string str4 = BitConverter.ToString(bytes2) + "-0D-0A";
-                MainWindowViewModel.PvtToolserialPortHelper.SendData(HexStringToByteArray(str4.Replace("-", " ")));
+                string frameHex = BitConverter.ToString(frameBytes) + "-0D-0A";
+                MainWindowViewModel.PvtToolserialPortHelper.SendData(HexStringToByteArray(frameHex.Replace("-", " ")));
                 // The logged row shows the framed text without CR LF; ShowListInfo adds a visible
                 // "<CR><LF>" marker instead.
-                ShowListInfo(LangResouorce.GetText("Send"), "ArrowRightThin", newrevData, TypeInfo, "#FF13B576");
+                ShowListInfo(LangResouorce.GetText("Send"), "ArrowRightThin", frame, TypeInfo, "#FF13B576");
             }
             catch
             { }

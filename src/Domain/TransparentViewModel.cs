@@ -174,10 +174,10 @@ namespace LoraDebugTool.Domain
                 new DispatcherTimer(TimeSpan.FromMilliseconds(50), DispatcherPriority.Normal, (o, i) =>
                 {
                     long total = started.AddSeconds(2).Ticks - started.Ticks;
-                    long li = DateTime.Now.Ticks - started.Ticks;
+                    long elapsed = DateTime.Now.Ticks - started.Ticks;
                     // Progress is the elapsed share of 2 seconds as a percentage. One second in,
                     // this gives 50. The 50 ms timer stops at 100.
-                    double progressRatio = (100.0 / total) * li;
+                    double progressRatio = (100.0 / total) * elapsed;
                     SaveProgress = progressRatio;
                     if (SaveProgress >= 100)
                     {
@@ -457,20 +457,20 @@ namespace LoraDebugTool.Domain
                     StringBuilder SendSumString = new StringBuilder();
                     for (int j = 0; j < portion.Length; j += byteSplitNum)
                     {
-                        string[] myemnArr = new string[byteSplitNum];
-                        Array.Copy(portion, j, myemnArr, 0, byteSplitNum);
+                        string[] wordBytes = new string[byteSplitNum];
+                        Array.Copy(portion, j, wordBytes, 0, byteSplitNum);
                         // Each group of four bytes is reversed before it is joined. File bytes 01
                         // 02 03 04 become the word "04030201", which is the little-endian 32-bit
                         // value written as hex.
-                        string[] reversedMyemnArr = myemnArr.Reverse().ToArray();
-                        string xoweData = string.Empty;
-                        for (int k = 0; k < reversedMyemnArr.Length; k++)
+                        string[] reversedWordBytes = wordBytes.Reverse().ToArray();
+                        string word = string.Empty;
+                        for (int k = 0; k < reversedWordBytes.Length; k++)
                         {
-                            xoweData = xoweData + reversedMyemnArr[k];
+                            word = word + reversedWordBytes[k];
                         }
-                        SendSumString.Append(xoweData);
+                        SendSumString.Append(word);
                         SendSumString.Append(",");
-                        CheckSumString.Append(xoweData);
+                        CheckSumString.Append(word);
                         CheckSumString.Append(",");
                     }
 
@@ -560,17 +560,17 @@ namespace LoraDebugTool.Domain
                     StringBuilder SendSumString = new StringBuilder();
                     for (int j = 0; j < portion.Length; j += byteSplitNum)
                     {
-                        string[] myemnArr = new string[byteSplitNum];
-                        Array.Copy(portion, j, myemnArr, 0, byteSplitNum);
-                        string[] reversedMyemnArr = myemnArr.Reverse().ToArray();
-                        string xoweData = string.Empty;
-                        for (int k = 0; k < reversedMyemnArr.Length; k++)
+                        string[] wordBytes = new string[byteSplitNum];
+                        Array.Copy(portion, j, wordBytes, 0, byteSplitNum);
+                        string[] reversedWordBytes = wordBytes.Reverse().ToArray();
+                        string word = string.Empty;
+                        for (int k = 0; k < reversedWordBytes.Length; k++)
                         {
-                            xoweData = xoweData + reversedMyemnArr[k];
+                            word = word + reversedWordBytes[k];
                         }
-                        SendSumString.Append(xoweData);
+                        SendSumString.Append(word);
                         SendSumString.Append(",");
-                        CheckSumString.Append(xoweData);
+                        CheckSumString.Append(word);
                         CheckSumString.Append(",");
                     }
                     OTAParamModel.COM = "FW_OTA";
@@ -1172,20 +1172,20 @@ namespace LoraDebugTool.Domain
             {
                 // Only the first RecvDataLength bytes are valid. The copy stops there even when
                 // the buffer is longer.
-                var myso = new byte[e.RecvDataLength];
+                var buf = new byte[e.RecvDataLength];
                 for (int i = 0; i < e.RecvData.Length; i++)
                 {
                     if (i >= e.RecvDataLength)
                         break;
-                    myso[i] = e.RecvData[i];
+                    buf[i] = e.RecvData[i];
                 }
-                var myso1 = new byte[myso.Length];
-                for (int i = 0; i < myso.Length; i++)
+                var bytes = new byte[buf.Length];
+                for (int i = 0; i < buf.Length; i++)
                 {
-                    myso1[i] = myso[i];
+                    bytes[i] = buf[i];
                 }
 
-                string hexString = BitConverter.ToString(myso1).Replace("-", "");
+                string hexString = BitConverter.ToString(bytes).Replace("-", "");
                 byte[] byteArray = new byte[hexString.Length / 2];
                 for (int i = 0; i < byteArray.Length; i++)
                 {
@@ -1256,8 +1256,8 @@ namespace LoraDebugTool.Domain
                                             this.ProgressValue = this.UpgradePackageNumber + 1;
                                             if (this.ProgressMaxNumber != 0)
                                             {
-                                                double da = ((double)ProgressValue / ProgressMaxNumber) * 100;
-                                                this.PercentageValue = da.ToString("0.##") + '%';
+                                                double percentage = ((double)ProgressValue / ProgressMaxNumber) * 100;
+                                                this.PercentageValue = percentage.ToString("0.##") + '%';
                                             }
                                             //第i个升级包发送完毕;  
                                             //校验升级最后一包通过之后，关闭进度条并刷新线程结束
@@ -1321,20 +1321,20 @@ namespace LoraDebugTool.Domain
             string checkSum = string.Empty;
             try
             {
-                string[] keyValuePairs = Cmddata.Split(',');
-                StringBuilder hexKey = new StringBuilder();
-                for (int i = 0; i < keyValuePairs.Length; i++)
+                string[] words = Cmddata.Split(',');
+                StringBuilder halves = new StringBuilder();
+                for (int i = 0; i < words.Length; i++)
                 {
                     // Each entry is one 32-bit word written as 8 hex digits. It is split into two
                     // 16-bit halves in text order, so every word adds two values to the XOR.
-                    var key = keyValuePairs[i].Substring(0, 4);
-                    var value = keyValuePairs[i].Substring(4, 4);
-                    hexKey.Append(key);
-                    hexKey.Append(",");
-                    hexKey.Append(value);
-                    hexKey.Append(",");
+                    var highHalf = words[i].Substring(0, 4);
+                    var lowHalf = words[i].Substring(4, 4);
+                    halves.Append(highHalf);
+                    halves.Append(",");
+                    halves.Append(lowHalf);
+                    halves.Append(",");
                 }
-                string[] hexStringArray = hexKey.ToString().TrimEnd(',').Split(',');
+                string[] hexStringArray = halves.ToString().TrimEnd(',').Split(',');
                 ushort[] data = new ushort[hexStringArray.Length];
                 for (int i = 0; i < hexStringArray.Length; i++)
                 {
