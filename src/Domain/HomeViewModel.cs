@@ -1590,28 +1590,28 @@ public class HomeViewModel : ViewModelBase
     /// <summary>
     /// 透传-数据区
     /// </summary>
-    private string _ransParentVisibility="Collapsed";
+    private string _transParentVisibility="Collapsed";
 
     /// <summary>
     /// 透传-数据区
     /// </summary>
     public string TransParentVisibility
     {
-        get => _ransParentVisibility;
-        set => SetProperty(ref _ransParentVisibility, value);
+        get => _transParentVisibility;
+        set => SetProperty(ref _transParentVisibility, value);
     }
     /// <summary>
     /// 透传-地址对应文本框区
     /// </summary>
-    private string _ransParentAddressVisibility="Collapsed";
+    private string _transParentAddressVisibility="Collapsed";
 
     /// <summary>
     /// 透传-地址对应文本框区
     /// </summary>
     public string TransParentAddressVisibility
     {
-        get => _ransParentAddressVisibility;
-        set => SetProperty(ref _ransParentAddressVisibility, value);
+        get => _transParentAddressVisibility;
+        set => SetProperty(ref _transParentAddressVisibility, value);
     }
     
     /// <summary>

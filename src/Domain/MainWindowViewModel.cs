@@ -1,4 +1,5 @@
 #nullable disable
+using LoraDebugTool.Model;
 using LoraDebugTool.Unitity;
 using LoraDebugTool.Unitity.SerialPortUtil;
 using LoraDebugTool.UsControlView;
@@ -43,7 +44,6 @@ namespace LoraDebugTool.Domain
             :base()
         {
             CurrMainWindowView= mainWindowView;
-            var currentDirectory= AppDomain.CurrentDomain.BaseDirectory;
 
             // LanguageInfo holds the language the button switches to, not the current one. A
             // culture other than "zh-CN" or "en" (for example "en-US") leaves it null.
@@ -171,9 +171,9 @@ namespace LoraDebugTool.Domain
                                     if (!TransserialPortHelper.mySerialPort.IsOpen)
                                     {
                                         TransparentMode.transparentViewModel.IsSaveComplete = false;
-                                        if (OpenPortStatueDic.ContainsKey(3))
+                                        if (OpenPortStatueDic.ContainsKey((int)SerialPortTypeEnum.FWUpgrade))
                                         {
-                                            if (OpenPortStatueDic[3])
+                                            if (OpenPortStatueDic[(int)SerialPortTypeEnum.FWUpgrade])
                                             {
 
                                                 CurrMainWindowView.Dispatcher.BeginInvoke(() =>
@@ -189,7 +189,7 @@ namespace LoraDebugTool.Domain
 
                                                 });
 
-                                                OpenPortStatueDic.Remove(3);
+                                                OpenPortStatueDic.Remove((int)SerialPortTypeEnum.FWUpgrade);
                                             }
                                         }
                                     }
@@ -296,12 +296,12 @@ namespace LoraDebugTool.Domain
             }
         }
 
-        string _ownloadProgramName;
+        string _downloadProgramName;
 
         public string DownloadProgramName
         {
-            get { return _ownloadProgramName; }
-            set { this.SetProperty(ref _ownloadProgramName, value); }
+            get { return _downloadProgramName; }
+            set { this.SetProperty(ref _downloadProgramName, value); }
         }
 
 
@@ -331,10 +331,10 @@ namespace LoraDebugTool.Domain
             // Files are taken in the order GetFiles returns them, and txtFilesInt walks through
             // them in a cycle, so the first call loads the first file found, whatever language is
             // showing now. An empty Lang folder makes the index call below throw.
-            var arrayDirectorys = System.IO.Directory.GetFiles(binDirectory + @"\Lang", "*.xaml");
+            var langFiles = System.IO.Directory.GetFiles(binDirectory + @"\Lang", "*.xaml");
 
 
-            var getFileName= System.IO.Path.GetFileName(arrayDirectorys[txtFilesInt]);
+            var getFileName= System.IO.Path.GetFileName(langFiles[txtFilesInt]);
 
             if (getFileName.ToUpper().Contains("ZH-CN"))
             {
@@ -352,7 +352,7 @@ namespace LoraDebugTool.Domain
 
             // With two files the index goes 0, 1, 0, ..., so the two languages alternate.
             txtFilesInt++;
-            if (txtFilesInt == arrayDirectorys.Length)
+            if (txtFilesInt == langFiles.Length)
 
                 txtFilesInt = 0;
 
@@ -369,12 +369,12 @@ namespace LoraDebugTool.Domain
 
         public void LangSwitcher(string name)
         {
-            int resourceDict = System.Windows.Application.Current.Resources.MergedDictionaries.Count;
+            int dictionaryCount = System.Windows.Application.Current.Resources.MergedDictionaries.Count;
             ResourceDictionary NewDictionary = new ResourceDictionary();
             NewDictionary.Source = new Uri(name, UriKind.Absolute);
             // This assumes the last merged dictionary is the language one and replaces it. Any
             // dictionary added after it would be removed in its place.
-            System.Windows.Application.Current.Resources.MergedDictionaries.RemoveAt(resourceDict-1);
+            System.Windows.Application.Current.Resources.MergedDictionaries.RemoveAt(dictionaryCount-1);
             System.Windows.Application.Current.Resources.MergedDictionaries.Add(NewDictionary);
 
             ModuleFunctionName = LangResouorce.GetText("System_Module_Function_Name");
