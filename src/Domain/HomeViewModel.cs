@@ -1013,7 +1013,7 @@ public class HomeViewModel : ViewModelBase
                     case 145:
                         int netId = Convert.ToInt32(recvDatas[4], 16);
                         notes = "NETID:" + netId;
-                        // NetID is shown in decimal, matching int.Parse on the write path.
+                        // NetID is shown in decimal, as the write path reads it with byte.TryParse.
                         NetID = netId.ToString();
                         break;
                     case 254:
